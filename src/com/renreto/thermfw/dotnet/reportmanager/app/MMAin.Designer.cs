@@ -1,0 +1,210 @@
+using System;
+using System.Diagnostics;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+using System.Reflection;
+using com.renreto.thermfw.dotnet.crr.logger.samples;
+using com.renreto.thermfw.dotnet.crr.logger;
+
+namespace com.renreto.thermfw.dotnet.reportmanager.app
+{
+    public static class MMAin
+    {
+        [STAThread()]
+        public static void Main(string[] args)
+        {
+            bool WithinMsgBox;
+            int ExitCode1 = -1;
+            WithinMsgBox = true;
+            System.Environment.ExitCode = ExitCode1;
+            try
+            {
+                if (args.Length > 0)
+                {
+                    // Analizza le opzioni a linea di comando
+                    ExitCode1 = 1;
+                    var loopTo = args.Length - 1;
+                    for (int i = 0; i <= loopTo; i++)
+                    {
+                        string arg = args[i];
+                        switch (arg ?? "")
+                        {
+                            case "-ver":
+                                {
+                                    CmdConsoleVersion(false);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            case "-version":
+                                {
+                                    CmdConsoleVersion(false, true);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            case "-vergrp":
+                                {
+                                    CmdConsoleVersion(true);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            case "-versiongrp":
+                                {
+                                    CmdConsoleVersion(true, true);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            case "-?":
+                            case "-h":
+                            case "-help":
+                                {
+                                    CmdConsoleHelp(false);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            case "-helpgrp":
+                                {
+                                    CmdConsoleHelp(true);
+                                    WithinMsgBox = false;
+                                    break;
+                                }
+
+                            default:
+                                {
+                                    if (WithinMsgBox)
+                                    {
+                                        string[] argv = new string[] { arg };
+                                        if (!CmdExcecute(argv))
+                                            ExitCode1 = -1;
+                                    }
+
+                                    break;
+                                }
+                        }
+                    }
+
+                    return;
+                }
+                else
+                {
+                    CmdConsoleVersion(false, true);
+                    throw new ArgumentException("Invalid params. Run with -? or -helpgrp option to get an help.");
+                }
+            }
+            catch (Exception ex)
+            {
+                ExitCode1 = -1;
+            }
+            finally
+            {
+                System.Environment.ExitCode = ExitCode1;
+            }
+        }
+
+        /// <summary>
+        /// Stampa in finestra console tutte  
+        /// informazioni determinate a runtime sull'applicazione
+        /// </summary>
+        /// <param name="grp">Output se true su msgbox delle info, altrimenti su console</param>
+        /// <param name="all">Output se true su msgbox delle info di tutte le univoche dll, altrimenti solo sull'exe</param>
+        public static void CmdConsoleVersion(bool grp, bool all = false)
+        {
+            string Filename;
+            System.Collections.ObjectModel.ReadOnlyCollection<string> Myfiles;
+            FileVersionInfo MyVersionInfo;
+            string verInfo = My.MyProject.Application.Info.ProductName + " v " + My.MyProject.Application.Info.Version.ToString() + " - " + My.MyProject.Application.Info.CompanyName + " (C) " + My.MyProject.Application.Info.Copyright;
+            if (all)
+            {
+                Myfiles = My.MyProject.Computer.FileSystem.GetFiles(My.MyProject.Application.Info.DirectoryPath);
+                if (Myfiles is object)
+                {
+                    foreach (string currentFilename in Myfiles)
+                    {
+                        Filename = currentFilename;
+                        verInfo += "\r\n========== = = = = = ==========\r\n";
+                        MyVersionInfo = FileVersionInfo.GetVersionInfo(Filename);
+                        verInfo += "File Name: " + MyVersionInfo.FileName + "\r\n";
+                        verInfo += "Company Name: " + MyVersionInfo.CompanyName + "\r\n";
+                        verInfo += "File Description: " + MyVersionInfo.FileDescription + "\r\n";
+                        verInfo += "File Version: " + MyVersionInfo.FileVersion + "\r\n";
+                        verInfo += "File Language: " + MyVersionInfo.Language + "\r\n";
+                        verInfo += "File Product Name: " + MyVersionInfo.ProductName + "\r\n";
+                        verInfo += "File Product Version: " + MyVersionInfo.ProductVersion;
+                        MyVersionInfo = null;
+                    }
+                }
+            }
+
+            My.MyProject.Computer.Clipboard.SetText(verInfo);
+            if (grp)
+            {
+                System.Windows.Forms.MessageBox.Show(verInfo, "Versione Info", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
+            }
+            else
+            {
+                Console.WriteLine(verInfo);
+            }
+        }
+
+        /// <summary>
+        /// stampa in finestra console un help sui comandi (params) disponibili per usare l'eseguibile
+        /// </summary>
+        public static void CmdConsoleHelp(bool grp)
+        {
+            string verInfo = My.MyProject.Application.Info.ProductName + " v " + My.MyProject.Application.Info.Version.ToString() + " - " + My.MyProject.Application.Info.CompanyName + " (C) " + My.MyProject.Application.Info.Copyright + "\r\n\r\n" + My.MyProject.Application.Info.AssemblyName + " no params | -ver | -version | -vergrp | -versiongrp | -? | -h | -help | -helpgrp | file_RM_name\r\n\r\nno params : in assenza di parametri è come se si lanciasse con -version, ma in più viene generata un'eccezione\r\n-ver per aver informazioni sulla versione a console (e in clipboard)\r\n-version per aver informazioni sulla versione a console (e in clipboard) di tutti i file dell'applicazione\r\n-vergrp come -ver, ma in msgbox\r\n-versiongrp come -version, ma in msgbox\r\n-? o -h o-help per avere questo help a console (e in clipboard)\r\n -helpgrp come -?, ma in msgbox\r\nfile_RM_name per passare il RM\r\n\r\nSolamente con file_RM_name l'esecuzione restituisce l'exitcode 0; altrimenti, -1.";
+            My.MyProject.Computer.Clipboard.SetText(verInfo);
+            if (grp)
+            {
+                System.Windows.Forms.MessageBox.Show(verInfo, "Help", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
+            }
+            else
+            {
+                Console.WriteLine(verInfo);
+            }
+        }
+
+        /// <summary>
+        /// Excecute Report Manager by cmd params
+        /// </summary>
+        public static bool CmdExcecute(string[] @params)
+        {
+            var retVal = default(bool);
+            try
+            {
+                string inputFile1 = @params[0];
+                string logTagetnameRM = My.MyProject.Computer.FileSystem.GetFileInfo(inputFile1).DirectoryName + @"\" + GetLogTargetName();
+                int maxLines = 500000;
+                var ReportManager1 = new ReportManager(logTagetnameRM);
+                ((MexTracer)ReportManager1).Tracer.Logger.LoggerInfoLevel = LoggerInfoLevelEnum.InfoLevelOff;
+                ((MexTracer)ReportManager1).Tracer.Logger.Threshold = 8 * maxLines;
+                if (ReportManager1.ReportAnalisys(inputFile1))
+                {
+                    retVal = true;
+                }
+                else
+                {
+                    retVal = false;
+                }
+
+                retVal = true;
+            }
+            catch (Exception ex)
+            {
+            }
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// Ritorna il nome del file di log 
+        /// </summary>
+        public static string GetLogTargetName()
+        {
+            return My.MyProject.Application.Info.AssemblyName + ".log";
+        }
+    }
+}
