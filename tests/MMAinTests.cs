@@ -30,7 +30,7 @@ public class MMAinTests
     {
         Assert.Equal(VersionLine, Run("-ver").Trim());
         Assert.Equal(VersionLine, Clipboard.GetText());
-        Assert.Equal(1, Environment.ExitCode);
+        Assert.Equal(-1, Environment.ExitCode);
     }
 
     [Fact]
@@ -59,7 +59,7 @@ public class MMAinTests
     {
         string report = NewReport("disk full\nnet down\n\ndisk full\ndisk full\n");
         Run(report);
-        Assert.Equal(1, Environment.ExitCode);
+        Assert.Equal(0, Environment.ExitCode);
         string log = Path.Combine(Path.GetDirectoryName(report), "ReportManager.log");
         Assert.Equal(new[] { "3 x disk full", "1 x net down", "Lines read: 5, distinct messages: 2" }, File.ReadAllLines(log));
     }
@@ -72,6 +72,16 @@ public class MMAinTests
         Run(report);
         Assert.Equal(-1, Environment.ExitCode);
         Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(report), "ReportManager.log")));
+    }
+
+    [Fact]
+    public void EmptyReportEndsWithMinusOne()
+    {
+        string empty = NewReport("");
+        Run(empty);
+        Assert.Equal(-1, Environment.ExitCode);
+        Run(empty, NewReport("disk full\n"));
+        Assert.Equal(-1, Environment.ExitCode);
     }
 
     [Fact]

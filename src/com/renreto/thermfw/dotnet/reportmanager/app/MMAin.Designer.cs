@@ -22,7 +22,6 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
                 if (args.Length > 0)
                 {
                     // Analizza le opzioni a linea di comando
-                    ExitCode1 = 1;
                     var loopTo = args.Length - 1;
                     for (int i = 0; i <= loopTo; i++)
                     {
@@ -78,7 +77,9 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
                                     if (WithinMsgBox)
                                     {
                                         string[] argv = new string[] { arg };
-                                        if (!CmdExcecute(argv))
+                                        if (CmdExcecute(argv) && (i == 0 || ExitCode1 == 0))
+                                            ExitCode1 = 0;
+                                        else
                                             ExitCode1 = -1;
                                     }
 
@@ -97,6 +98,7 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
             }
             catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
                 ExitCode1 = -1;
             }
             finally
@@ -189,11 +191,10 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
                 {
                     retVal = false;
                 }
-
-                retVal = true;
             }
             catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
 
             return retVal;
