@@ -13,10 +13,10 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
         [STAThread()]
         public static void Main(string[] args)
         {
-            bool WithinMsgBox;
-            int ExitCode1 = -1;
-            WithinMsgBox = true;
-            System.Environment.ExitCode = ExitCode1;
+            bool NoOptionGiven;
+            int ExitCode = -1;
+            NoOptionGiven = true;
+            System.Environment.ExitCode = ExitCode;
             try
             {
                 if (args.Length > 0)
@@ -31,28 +31,28 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
                             case "-ver":
                                 {
                                     CmdConsoleVersion(false);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
                             case "-version":
                                 {
                                     CmdConsoleVersion(false, true);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
                             case "-vergrp":
                                 {
                                     CmdConsoleVersion(true);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
                             case "-versiongrp":
                                 {
                                     CmdConsoleVersion(true, true);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
@@ -61,26 +61,26 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
                             case "-help":
                                 {
                                     CmdConsoleHelp(false);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
                             case "-helpgrp":
                                 {
                                     CmdConsoleHelp(true);
-                                    WithinMsgBox = false;
+                                    NoOptionGiven = false;
                                     break;
                                 }
 
                             default:
                                 {
-                                    if (WithinMsgBox)
+                                    if (NoOptionGiven)
                                     {
                                         string[] argv = new string[] { arg };
-                                        if (CmdExcecute(argv) && (i == 0 || ExitCode1 == 0))
-                                            ExitCode1 = 0;
+                                        if (CmdExecute(argv) && (i == 0 || ExitCode == 0))
+                                            ExitCode = 0;
                                         else
-                                            ExitCode1 = -1;
+                                            ExitCode = -1;
                                     }
 
                                     break;
@@ -99,11 +99,11 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                ExitCode1 = -1;
+                ExitCode = -1;
             }
             finally
             {
-                System.Environment.ExitCode = ExitCode1;
+                System.Environment.ExitCode = ExitCode;
             }
         }
 
@@ -157,33 +157,33 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
         /// </summary>
         public static void CmdConsoleHelp(bool grp)
         {
-            string verInfo = My.MyProject.Application.Info.ProductName + " v " + My.MyProject.Application.Info.Version.ToString() + " - " + My.MyProject.Application.Info.CompanyName + " (C) " + My.MyProject.Application.Info.Copyright + "\r\n\r\n" + My.MyProject.Application.Info.AssemblyName + " no params | -ver | -version | -vergrp | -versiongrp | -? | -h | -help | -helpgrp | file_RM_name\r\n\r\nno params : in assenza di parametri è come se si lanciasse con -version, ma in più viene generata un'eccezione\r\n-ver per aver informazioni sulla versione a console (e in clipboard)\r\n-version per aver informazioni sulla versione a console (e in clipboard) di tutti i file dell'applicazione\r\n-vergrp come -ver, ma in msgbox\r\n-versiongrp come -version, ma in msgbox\r\n-? o -h o-help per avere questo help a console (e in clipboard)\r\n -helpgrp come -?, ma in msgbox\r\nfile_RM_name per passare il RM\r\n\r\nSolamente con file_RM_name l'esecuzione restituisce l'exitcode 0; altrimenti, -1.";
-            My.MyProject.Computer.Clipboard.SetText(verInfo);
+            string helpInfo = My.MyProject.Application.Info.ProductName + " v " + My.MyProject.Application.Info.Version.ToString() + " - " + My.MyProject.Application.Info.CompanyName + " (C) " + My.MyProject.Application.Info.Copyright + "\r\n\r\n" + My.MyProject.Application.Info.AssemblyName + " no params | -ver | -version | -vergrp | -versiongrp | -? | -h | -help | -helpgrp | file_RM_name\r\n\r\nno params : in assenza di parametri è come se si lanciasse con -version, ma in più viene generata un'eccezione\r\n-ver per aver informazioni sulla versione a console (e in clipboard)\r\n-version per aver informazioni sulla versione a console (e in clipboard) di tutti i file dell'applicazione\r\n-vergrp come -ver, ma in msgbox\r\n-versiongrp come -version, ma in msgbox\r\n-? o -h o-help per avere questo help a console (e in clipboard)\r\n -helpgrp come -?, ma in msgbox\r\nfile_RM_name per passare il RM\r\n\r\nSolamente con file_RM_name l'esecuzione restituisce l'exitcode 0; altrimenti, -1.";
+            My.MyProject.Computer.Clipboard.SetText(helpInfo);
             if (grp)
             {
-                System.Windows.Forms.MessageBox.Show(verInfo, "Help", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
+                System.Windows.Forms.MessageBox.Show(helpInfo, "Help", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
             }
             else
             {
-                Console.WriteLine(verInfo);
+                Console.WriteLine(helpInfo);
             }
         }
 
         /// <summary>
-        /// Excecute Report Manager by cmd params
+        /// Execute Report Manager by cmd params
         /// </summary>
-        public static bool CmdExcecute(string[] @params)
+        public static bool CmdExecute(string[] @params)
         {
             var retVal = default(bool);
             try
             {
-                string inputFile1 = @params[0];
-                string logTagetnameRM = My.MyProject.Computer.FileSystem.GetFileInfo(inputFile1).DirectoryName + @"\" + GetLogTargetName();
+                string inputFile = @params[0];
+                string logTargetNameRM = My.MyProject.Computer.FileSystem.GetFileInfo(inputFile).DirectoryName + @"\" + GetLogTargetName();
                 int maxLines = 500000;
-                var ReportManager1 = new ReportManager(logTagetnameRM);
-                ((MexTracer)ReportManager1).Tracer.Logger.LoggerInfoLevel = LoggerInfoLevelEnum.InfoLevelOff;
-                ((MexTracer)ReportManager1).Tracer.Logger.Threshold = 8 * maxLines;
-                if (ReportManager1.ReportAnalisys(inputFile1))
+                var reportManager = new ReportManager(logTargetNameRM);
+                ((MexTracer)reportManager).Tracer.Logger.LoggerInfoLevel = LoggerInfoLevelEnum.InfoLevelOff;
+                ((MexTracer)reportManager).Tracer.Logger.Threshold = 8 * maxLines;
+                if (reportManager.ReportAnalisys(inputFile))
                 {
                     retVal = true;
                 }
