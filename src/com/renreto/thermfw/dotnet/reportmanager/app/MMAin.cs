@@ -1,8 +1,5 @@
 using System;
 using System.Diagnostics;
-using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
-using System.Reflection;
 using com.renreto.thermfw.dotnet.crr.logger.samples;
 using com.renreto.thermfw.dotnet.crr.logger;
 
@@ -13,17 +10,15 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
         [STAThread()]
         public static void Main(string[] args)
         {
-            bool NoOptionGiven;
+            bool NoOptionGiven = true;
             int ExitCode = -1;
-            NoOptionGiven = true;
             System.Environment.ExitCode = ExitCode;
             try
             {
                 if (args.Length > 0)
                 {
                     // Analizza le opzioni a linea di comando
-                    var loopTo = args.Length - 1;
-                    for (int i = 0; i <= loopTo; i++)
+                    for (int i = 0; i < args.Length; i++)
                     {
                         string arg = args[i];
                         switch (arg ?? "")
@@ -115,18 +110,16 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
         /// <param name="all">Output se true su msgbox delle info di tutte le univoche dll, altrimenti solo sull'exe</param>
         public static void CmdConsoleVersion(bool grp, bool all = false)
         {
-            string Filename;
             System.Collections.ObjectModel.ReadOnlyCollection<string> Myfiles;
             FileVersionInfo MyVersionInfo;
             string verInfo = My.MyProject.Application.Info.ProductName + " v " + My.MyProject.Application.Info.Version.ToString() + " - " + My.MyProject.Application.Info.CompanyName + " (C) " + My.MyProject.Application.Info.Copyright;
             if (all)
             {
                 Myfiles = My.MyProject.Computer.FileSystem.GetFiles(My.MyProject.Application.Info.DirectoryPath);
-                if (Myfiles is object)
+                if (Myfiles != null)
                 {
-                    foreach (string currentFilename in Myfiles)
+                    foreach (string Filename in Myfiles)
                     {
-                        Filename = currentFilename;
                         verInfo += "\r\n========== = = = = = ==========\r\n";
                         MyVersionInfo = FileVersionInfo.GetVersionInfo(Filename);
                         verInfo += "File Name: " + MyVersionInfo.FileName + "\r\n";
@@ -144,7 +137,7 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
             My.MyProject.Computer.Clipboard.SetText(verInfo);
             if (grp)
             {
-                System.Windows.Forms.MessageBox.Show(verInfo, "Versione Info", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
+                System.Windows.Forms.MessageBox.Show(verInfo, "Versione Info", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, false);
             }
             else
             {
@@ -161,7 +154,7 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
             My.MyProject.Computer.Clipboard.SetText(helpInfo);
             if (grp)
             {
-                System.Windows.Forms.MessageBox.Show(helpInfo, "Help", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, Conversions.ToBoolean(0));
+                System.Windows.Forms.MessageBox.Show(helpInfo, "Help", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.DefaultDesktopOnly, false);
             }
             else
             {
@@ -174,15 +167,15 @@ namespace com.renreto.thermfw.dotnet.reportmanager.app
         /// </summary>
         public static bool CmdExecute(string[] @params)
         {
-            var retVal = default(bool);
+            bool retVal = false;
             try
             {
                 string inputFile = @params[0];
                 string logTargetNameRM = My.MyProject.Computer.FileSystem.GetFileInfo(inputFile).DirectoryName + @"\" + GetLogTargetName();
                 int maxLines = 500000;
                 var reportManager = new ReportManager(logTargetNameRM);
-                ((MexTracer)reportManager).Tracer.Logger.LoggerInfoLevel = LoggerInfoLevelEnum.InfoLevelOff;
-                ((MexTracer)reportManager).Tracer.Logger.Threshold = 8 * maxLines;
+                reportManager.Tracer.Logger.LoggerInfoLevel = LoggerInfoLevelEnum.InfoLevelOff;
+                reportManager.Tracer.Logger.Threshold = 8 * maxLines;
                 if (reportManager.ReportAnalisys(inputFile))
                 {
                     retVal = true;
